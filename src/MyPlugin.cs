@@ -125,5 +125,14 @@ namespace PlayerSpawn
             termData.Languages[SingletonMonoBehaviour<LocalizationHelper>.Inst.ChineseTraditionalIndex] = "Spawn Flag";
             return spawnFlagFamily;
         }
+
+        private void createSpwanFlag(AssetBundle ab, Registry<Item> registry, ItemFamily spawnFlagFamily)
+        {
+            Item spawnFlag = new Item();
+            spawnFlag.FamilyId = spawnFlagFamily.Id;
+            spawnFlag.Model = ab.LoadAsset<GameObject>("SpawnFlag");
+            registry.Register("net.beldatra.SpawnFlag", spawnFlag);
+            spawnFlag.PutHandler = new SpawnFlagPutHandler(spawnFlag.Id);
+        }
     }
 }
