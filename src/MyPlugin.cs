@@ -110,7 +110,7 @@ namespace PlayerSpawn
             var familyRegistry = SingletonMonoBehaviour<RegistryManager>.Inst.GetRegistry<ItemFamily>();
             ItemFamily spawnFlagFamily = createSpawnFlagFamily(familyRegistry);
             var registry = SingletonMonoBehaviour<RegistryManager>.Inst.GetRegistry<Item>();
-            createSpwanFlag(ab, registry, spawnFlagFamily);
+            createSpawnFlag(ab, registry, spawnFlagFamily);
         }
 
         private ItemFamily createSpawnFlagFamily(Registry<ItemFamily> registry)
@@ -126,7 +126,7 @@ namespace PlayerSpawn
             return spawnFlagFamily;
         }
 
-        private void createSpwanFlag(AssetBundle ab, Registry<Item> registry, ItemFamily spawnFlagFamily)
+        private void createSpawnFlag(AssetBundle ab, Registry<Item> registry, ItemFamily spawnFlagFamily)
         {
             Item spawnFlag = new Item();
             spawnFlag.FamilyId = spawnFlagFamily.Id;
